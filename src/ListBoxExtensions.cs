@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 namespace GalviRa
@@ -20,12 +21,12 @@ namespace GalviRa
         /// <summary>
         /// Store for the SortOnPropertyChangeProperty attached dependency property.
         /// </summary>
-        public static readonly DependencyProperty SortOnPropertyChangeProperty = DependencyProperty.RegisterAttached("SortOnPropertyChange", typeof(bool), typeof(ListBoxExtensions), new PropertyMetadata(false));
+        public static readonly DependencyProperty SortOnPropertyChangeProperty = DependencyProperty.RegisterAttached("SortOnPropertyChange", typeof(bool), typeof(ListBoxExtensions), new PropertyMetadata(false, OnSortOnPropertyChangeChanged));
 
         /// <summary>
         /// Store for the RelevantSortProperties attached dependency property.
         /// </summary>
-        public static readonly DependencyProperty RelevantSortPropertiesProperty = DependencyProperty.RegisterAttached("RelevantSortProperties", typeof(StringCollection), typeof(ListBoxExtensions), new PropertyMetadata(null));
+        public static readonly DependencyProperty RelevantSortPropertiesProperty = DependencyProperty.RegisterAttached("RelevantSortProperties", typeof(StringCollection), typeof(ListBoxExtensions), new PropertyMetadata(null, OnSortOnPropertyChangeChanged));
 
         #endregion
 
@@ -192,6 +193,31 @@ namespace GalviRa
             }
 
             listBox.SetValue(RelevantSortPropertiesProperty, value);
+        }
+
+        /// <summary>
+        /// Called when the <see cref="SortOnPropertyChangeProperty"/> or the <see cref="RelevantSortPropertiesProperty"/> changed:
+        /// turns live sorting of the list box items on or off and sets the relevant properties as the live sorting properties.
+        /// </summary>
+        /// <param name="d">The dependency object.</param>
+        /// <param name="e">The <see cref="DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
+        private static void OnSortOnPropertyChangeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            // Get ListBox
+            ListBox listBox = d as ListBox;
+
+            ICollectionViewLiveShaping items = listBox.Items;
+            items.IsLiveSorting = listBox.GetSortOnPropertyChange();
+
+            items.LiveSortingProperties.Clear();
+            StringCollection relevantSortProperties = listBox.GetRelevantSortProperties();
+            if (null != relevantSortProperties)
+            {
+                foreach (string propertyName in relevantSortProperties)
+                {
+                    items.LiveSortingProperties.Add(propertyName);
+                }
+            }
         }
         #endregion
     }

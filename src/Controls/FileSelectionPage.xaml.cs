@@ -139,6 +139,7 @@ namespace GalviRa.Controls
 			this.cmbFilters.ItemsSource = this.m_filters;
 			this.tvFolders.ItemsSource = this.m_folders;
 			this.slvFiles.ItemsSource = this.m_files;
+			UpdateFileColumns();
 		}
 
 		/// <summary>
@@ -1168,7 +1169,7 @@ namespace GalviRa.Controls
 			var currentPosition = 0;
 
 			// add/remove file selection column
-			UpdateFileColumn(gridView, this.gvcDelete, this.VisibleColumns.HasFlag(FileSelectionColumns.Delete), ref currentPosition);
+			UpdateFileColumn(gridView, this.gvcDelete, this.VisibleColumns.HasFlag(FileSelectionColumns.Delete) && (null != this.FileRemoveRequest), ref currentPosition);
 			UpdateFileColumn(gridView, this.gvcName, this.VisibleColumns.HasFlag(FileSelectionColumns.Name), ref currentPosition);
 			UpdateFileColumn(gridView, this.gvcLastModifiedTime, this.VisibleColumns.HasFlag(FileSelectionColumns.Date), ref currentPosition);
 			UpdateFileColumn(gridView, this.gvcFileSize, this.VisibleColumns.HasFlag(FileSelectionColumns.Size), ref currentPosition);
@@ -1185,7 +1186,7 @@ namespace GalviRa.Controls
 		{
 			if (visible)
 			{
-				if (m_removedColumns.Contains(column))
+				if (m_removedColumns.Remove(column))
 				{
 					gridView.Columns.Insert(currentPosition, column);
 				}
