@@ -11,17 +11,19 @@ namespace GalviRa.Tests
     public class AssemblyExtensionsTests
     {
         /// <summary>
-        /// The library's own assembly gives the version, description, copyright and company of its project file.
+        /// The library's own assembly gives the version set in its project file; an assembly gives the description, copyright
+        /// and company set in its project file (read off this test assembly: under Mono the library's attributes can't be read,
+        /// as its ThemeInfo attribute needs PresentationFramework).
         /// </summary>
         [Fact]
-        public void LibraryAssemblyGivesItsProjectInformation()
+        public void AssemblyGivesTheInformationOfItsProjectFile()
         {
-            Assembly assembly = typeof(AssemblyExtensions).Assembly;
+            Assert.Equal("1.02.0003", typeof(AssemblyExtensions).Assembly.GetVersionString());
 
-            Assert.Equal("1.02.0003", assembly.GetVersionString());
-            Assert.Equal("Extension methods, attached properties, converters, theme resources and controls for WPF.", assembly.GetDescription());
-            Assert.Equal("Copyright © GalviRa", assembly.GetCopyright());
-            Assert.Equal("GalviRa", assembly.GetCompany());
+            Assembly assembly = typeof(AssemblyExtensionsTests).Assembly;
+            Assert.Equal("Tests of the GalviRa library.", assembly.GetDescription());
+            Assert.Equal("Copyright © GalviRa tests", assembly.GetCopyright());
+            Assert.Equal("GalviRa tests", assembly.GetCompany());
         }
 
         /// <summary>
