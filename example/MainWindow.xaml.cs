@@ -27,6 +27,9 @@ namespace GalviRa.Example
             this.fspFiles.AcceptButtonCommand = ApplicationCommands.Open;
             this.fspFiles.CancelButtonCaption = "Cancel";
             this.fspFiles.CancelButtonCommand = ApplicationCommands.Close;
+            this.fspFiles.NameColumnHeader = "Name";
+            this.fspFiles.DateColumnHeader = "Modified";
+            this.fspFiles.SizeColumnHeader = "Size";
             this.fspFiles.FileRemoveRequest += OnFileRemoveRequest;
             this.fspFiles.Reset();
         }
