@@ -27,7 +27,7 @@ namespace GalviRa
         /// <exception cref="ArgumentNullException">
         /// If the specified <paramref name="listBoxItem"/> is <c>null</c>.
         /// </exception>
-        public static bool GetHighlightSelectedItemChange(this ListBoxItem listBoxItem)
+        public static bool GetHighlightSelectedItem(this ListBoxItem listBoxItem)
         {
             if (null == listBoxItem)
             {

@@ -107,6 +107,14 @@ namespace GalviRa
             {
                 result = obj;
             }
+            catch (FormatException)
+            {
+                result = obj;
+            }
+            catch (OverflowException)
+            {
+                result = obj;
+            }
 
             return result;
 

@@ -213,7 +213,7 @@ namespace GalviRa.Controls
 				{
 					if (HideExtensions)
 					{
-						tbFileNames.Text = Path.Combine(Path.GetDirectoryName(value), Path.GetFileNameWithoutExtension(value));
+						tbFileNames.Text = Path.Combine(Path.GetDirectoryName(value) ?? String.Empty, Path.GetFileNameWithoutExtension(value) ?? String.Empty);
 					}
 					else
 					{
@@ -739,7 +739,7 @@ namespace GalviRa.Controls
 
 				if (null != foldersToRemove && 0 < foldersToRemove.Count)
 				{
-					lock (m_folders)
+					Dispatcher.Invoke(() => // remove from UI thread, where the folder list is changed
 					{
 						for (var i = 0; i < m_folders.Count; )
 						{
@@ -752,7 +752,7 @@ namespace GalviRa.Controls
 
 							if (foldersToRemove.Contains(folderItem.SpecialFolder))
 							{
-								Dispatcher.Invoke(() => m_folders.RemoveAt(i)); // remove from UI thread
+								m_folders.RemoveAt(i);
 							}
 							else
 							{
@@ -762,9 +762,9 @@ namespace GalviRa.Controls
 
 						if ((null == newFolders) || (0 == newFolders.Count))
 						{
-							Dispatcher.Invoke(() => m_folders.RemoveAt(0)); // remove from UI thread // remove spacer item
+							m_folders.RemoveAt(0); // remove spacer item
 						}
-					}
+					});
 
 				}
 
@@ -881,7 +881,7 @@ namespace GalviRa.Controls
 		{
 			try
 			{
-				directoryToSelect = Path.GetFullPath(Path.Combine(CurrentDirectory, directoryToSelect));
+				directoryToSelect = Path.GetFullPath(Path.Combine(CurrentDirectory ?? String.Empty, directoryToSelect));
 				while (directoryToSelect.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.OrdinalIgnoreCase))
 				{
 					directoryToSelect = directoryToSelect.Remove(directoryToSelect.Length - 1);
