@@ -834,9 +834,9 @@ namespace GalviRa.Controls
 						this.m_files.Add(new FileItem(this, true, Path.Combine(path, DIRECTORY_UP_FILE_NAME)));
 					}
 
-					foreach (var drectory in Directory.GetDirectories(path).OrderBy(s => s))
+					foreach (var directory in Directory.GetDirectories(path).OrderBy(s => s))
 					{
-						this.m_files.Add(new FileItem(this, true, drectory));
+						this.m_files.Add(new FileItem(this, true, directory));
 					}
 				}
 
@@ -894,7 +894,7 @@ namespace GalviRa.Controls
 
 				if (Path.IsPathRooted(directoryToSelect) && !File.Exists(directoryToSelect))
 				{
-					FolderItem sufolder = null;
+					FolderItem subFolder = null;
 
 					// build new subtree of folder item leaves
 					var currentDirectory = directoryToSelect;
@@ -912,24 +912,24 @@ namespace GalviRa.Controls
 								if (!this.m_folderMap.ContainsKey(currentDirectory.ToUpperInvariant()))
 								{
 									var currentFolder = new FolderItem(this, null, currentDirectory);
-									if (null != sufolder)
+									if (null != subFolder)
 									{
-										sufolder.ParentFolder = currentFolder;
-										InsertFolderItem(currentFolder.Items, sufolder);
+										subFolder.ParentFolder = currentFolder;
+										InsertFolderItem(currentFolder.Items, subFolder);
 										currentFolder.IsExpanded = true;
 									}
 
 									this.m_folderMap.Add(currentDirectory.ToUpperInvariant(), currentFolder);
 
-									sufolder = currentFolder;
+									subFolder = currentFolder;
 								}
 								else
 								{
 									FolderItem currentItem = null;
-									if (null != sufolder)
+									if (null != subFolder)
 									{
-										InsertFolderItem(this.m_folderMap[currentDirectory.ToUpperInvariant()].Items, sufolder);
-										sufolder.ParentFolder = this.m_folderMap[currentDirectory.ToUpperInvariant()];
+										InsertFolderItem(this.m_folderMap[currentDirectory.ToUpperInvariant()].Items, subFolder);
+										subFolder.ParentFolder = this.m_folderMap[currentDirectory.ToUpperInvariant()];
 										currentItem = this.m_folderMap[currentDirectory.ToUpperInvariant()];
 									}
 									else
@@ -1020,15 +1020,15 @@ namespace GalviRa.Controls
 						}
 
 						// Add root
-						if (null != sufolder)
+						if (null != subFolder)
 						{
 							Dispatcher.Invoke(() =>
 							{
 								lock (this.m_folderMap)
 								{
 									rootFolderItem.IsExpanded = true;
-									sufolder.ParentFolder = rootFolderItem;
-									InsertFolderItem(rootFolderItem.Items, sufolder);
+									subFolder.ParentFolder = rootFolderItem;
+									InsertFolderItem(rootFolderItem.Items, subFolder);
 									if (!this.m_folderMap.ContainsKey(currentDirectory.ToUpperInvariant()))
 									{
 										this.m_folderMap.Add(currentDirectory.ToUpperInvariant(), rootFolderItem);
