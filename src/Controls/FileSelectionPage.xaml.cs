@@ -377,7 +377,7 @@ namespace GalviRa.Controls
 		{
 			get
 			{
-				var selectedExtension = (string)null;
+				string selectedExtension = null;
 				var selectedFilter = this.cmbFilters.SelectedItem as FileFilter;
 				if (null != selectedFilter)
 				{
@@ -385,7 +385,7 @@ namespace GalviRa.Controls
 					selectedExtension = Path.GetExtension(selectedFilter.Filters.FirstOrDefault());
 					if (!IsValidFileExtension(selectedExtension))
 					{
-						selectedExtension = (string)null;
+						selectedExtension = null;
 					}
 				}
 
