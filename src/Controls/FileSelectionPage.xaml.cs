@@ -1280,7 +1280,7 @@ namespace GalviRa.Controls
 		/// <param name="e">The instance containing the event data.</param>
 		private void OnFileNamesKeyDown(object sender, KeyEventArgs e)
 		{
-			if ((e.Key == Key.Return) || (e.Key == Key.Return))
+			if (e.Key == Key.Return)
 			{
 				CheckFileNames();
 
