@@ -17,17 +17,15 @@ namespace GalviRa
         /// <param name="callback">The delegate that is executed on the user interface thread. This parameter can be <c>null</c>.</param>
         public static void SafeInvoke(this DispatcherObject dispatcherObject, Action callback)
         {
-            Action safeCallback = callback;
-
-            if (null != safeCallback)
+            if (null != callback)
             {
                 if (null != dispatcherObject)
                 {
-                    dispatcherObject.Dispatcher.Invoke(safeCallback, DispatcherPriority.ContextIdle);
+                    dispatcherObject.Dispatcher.Invoke(callback, DispatcherPriority.ContextIdle);
                 }
                 else
                 {
-                    safeCallback();
+                    callback();
                 }
             }
         }
@@ -39,17 +37,15 @@ namespace GalviRa
         /// <param name="callback">The delegate that is executed on the user interface thread. This parameter can be <c>null</c>.</param>
         public static void SafeBeginInvoke(this DispatcherObject dispatcherObject, Action callback)
         {
-            Action safeCallback = callback;
-
-            if (null != safeCallback)
+            if (null != callback)
             {
                 if (null != dispatcherObject)
                 {
-                    dispatcherObject.Dispatcher.BeginInvoke(safeCallback, DispatcherPriority.ContextIdle);
+                    dispatcherObject.Dispatcher.BeginInvoke(callback, DispatcherPriority.ContextIdle);
                 }
                 else
                 {
-                    safeCallback.BeginInvoke(safeCallback.EndInvoke, null);
+                    callback.BeginInvoke(callback.EndInvoke, null);
                 }
             }
         }
