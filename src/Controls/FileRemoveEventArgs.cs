@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 
 namespace GalviRa.Controls
 {
@@ -23,9 +22,6 @@ namespace GalviRa.Controls
         
         internal FileRemoveEventArgs(String absolutePath)
         {
-            Path.IsPathRooted(absolutePath);
-            File.Exists(absolutePath);
-
             this.m_absolutePath = absolutePath;
             this.m_isRemoved = false;
         }
